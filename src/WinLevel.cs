@@ -51,8 +51,8 @@ public class WinLevel : MonoBehaviour
     {
         if (item == next)
         {
-            // 30 is the last level. Past it, the button returns to the picker without moving on or
-            // resetting the timer.
+            // 30 is the last level. Below it, the button opens the next level; past it, it returns to
+            // the picker without moving on or resetting the timer.
             if (LevelSelect.levelCaseNum < 30)
             {
                 iTween.MoveTo(gameObject, iTween.Hash("y", 7.2f, "time", 0.5f));
@@ -63,7 +63,7 @@ public class WinLevel : MonoBehaviour
                 RightCollider.rightTouch = false;
                 UpCollider.upTouch = false;
                 DownCollider.downTouch = false;
-                Application.LoadLevel("Select Level");
+                Application.LoadLevel("Diamond Thief");
             }
             else
             {

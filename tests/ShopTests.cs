@@ -1,0 +1,56 @@
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+    static bool Active(string name) { return Play.Find(name) != null; }
+
+    [Fact]
+    public void KeyShopGrantsNothingUnpaidAndAPaidBundleItsKeys()
+    {
+        Play.New(("PresentNum", 2));
+        Player.Do("tap Continue");
+        Player.Do("tap Pay");
+        Assert.Contains("YOUR_PAYCODE_03 not paid", Play.Output("tap Buy 1"));
+        Assert.Equal("0", Play.Text("Keys"));
+        EasySDK.paid = true;
+        Player.Do("tap Buy 3");
+        Assert.Equal("20", Play.Text("Keys"));
+        Assert.Equal(20, PlayerPrefs.GetInt("KeyNum"));
+        Player.Do("tap Shop Close");
+        Assert.False(Active("Buy Keys"));
+    }
+
+    [Fact]
+    public void NewPlayerGiftThenFirstGiftOnTheNextVisit()
+    {
+        Play.New();
+        Player.Do("tap Continue");
+        Player.Do("tap New Get");
+        Assert.Equal(1, PlayerPrefs.GetInt("KeyNum"));
+        Assert.False(Active("New Present"));
+        Player.Do("tap Back");
+        Player.Do("tap Continue");
+        Player.Do("tap First Get");
+        Assert.Equal(1, PlayerPrefs.GetInt("KeyNum"));
+        EasySDK.paid = true;
+        Player.Do("tap First Get");
+        Assert.Equal("11", Play.Text("Keys"));
+        Assert.Equal(2, PlayerPrefs.GetInt("PresentNum"));
+        Assert.False(Active("First Present"));
+    }
+
+    [Fact]
+    public void PassGiftWaitsForEachOpenedWorldAndThePresentButtonReopensIt()
+    {
+        Play.New(("PresentNum", 2), ("UnLockPNum", 2));
+        EasySDK.paid = true;
+        Player.Do("tap Continue");
+        Player.Do("tap Pass Get");
+        Assert.Equal(10, PlayerPrefs.GetInt("KeyNum"));
+        Assert.Equal(1, PlayerPrefs.GetInt("UnLockPNum"));
+        Assert.False(Active("Pass Present"));
+        Player.Do("tap Present");
+        Assert.True(Active("Pass Present"));
+    }
+}
