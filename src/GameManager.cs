@@ -4,7 +4,7 @@ public class GameManager : MonoBehaviour {
 
 	public static GameManager _gameManager;
 	/// <summary>
-	/// Static, so the timer set by the picker's level load and the in-game buttons survives scene reloads.
+	/// Static, so GameObjManager, UIButton and WinLevel set the timer without a reference.
 	/// </summary>
 	public static float startTime;
 	public static float usedTime;
