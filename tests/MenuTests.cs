@@ -3,8 +3,6 @@ using Xunit;
 
 public class MenuTests
 {
-    static bool Active(string name) { return Play.Find(name) != null; }
-
     static bool CaseDiamond(int level, int d)
     {
         return Play.Find("State" + level).transform.FindChild("Diamond" + d).gameObject.activeSelf;
@@ -34,7 +32,7 @@ public class MenuTests
         Assert.Equal("1", Play.Text("World Number"));
         Assert.Equal("3", Play.Text("Keys"));
         Assert.Equal("0", Play.Text("Diamonds"));
-        Assert.False(Active("New Present"));
+        Assert.False(Play.Active("New Present"));
         Assert.Equal(-1, PlayerPrefs.GetInt("Level0", -1));
         Assert.Equal(0, PlayerPrefs.GetInt("BigLevel1"));
     }
@@ -52,7 +50,7 @@ public class MenuTests
         Assert.True(CaseDiamond(2, 1));
         Assert.False(CaseDiamond(2, 2));
         Assert.True(Play.Shown("State3"));
-        Assert.False(Active("Big Lock"));
+        Assert.False(Play.Active("Big Lock"));
 
         Player.Do("tap Left");
         Assert.Equal("1", Play.Text("World Number"));
@@ -60,7 +58,7 @@ public class MenuTests
         Assert.Equal("5", Play.Text("World Number"));
         Assert.Equal("15", Play.Get<tk2dSprite>("Background").CurrentSprite.name);
         Assert.Equal("图标15", Play.Get<tk2dSlicedSprite>("Case 4").CurrentSprite.name);
-        Assert.True(Active("Big Lock"));
+        Assert.True(Play.Active("Big Lock"));
         Assert.Equal("4/70", Play.Text("Need"));
         Assert.True(Play.Shown("State1"));
 
@@ -74,12 +72,12 @@ public class MenuTests
         Play.New(("PresentNum", 2));
         Player.Do("tap Continue");
         Player.Do("tap Case 2");
-        Assert.True(Active("Unlock Level"));
+        Assert.True(Play.Active("Unlock Level"));
         Player.Do("tap Unlock No");
-        Assert.False(Active("Unlock Level"));
+        Assert.False(Play.Active("Unlock Level"));
         Player.Do("tap Right");
         Player.Do("tap Case 1");
-        Assert.True(Active("Unlock World"));
+        Assert.True(Play.Active("Unlock World"));
         Player.Do("tap World No");
         Player.Do("tap Left");
         Player.Do("tap Case 1");
@@ -98,12 +96,12 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt("Level1", -1));
         Assert.Equal("0", Play.Text("Keys"));
         Assert.False(Play.Shown("State2"));
-        Assert.False(Active("Unlock Level"));
+        Assert.False(Play.Active("Unlock Level"));
 
         Player.Do("tap Case 3");
         Player.Do("tap Unlock Yes");
-        Assert.False(Active("Unlock Level"));
-        Assert.True(Active("Buy Keys"));
+        Assert.False(Play.Active("Unlock Level"));
+        Assert.True(Play.Active("Buy Keys"));
         Assert.Equal(-1, PlayerPrefs.GetInt("Level2", -1));
     }
 
@@ -117,12 +115,12 @@ public class MenuTests
         Player.Do("tap World Yes");
         Assert.Equal(1, PlayerPrefs.GetInt("BigLevel1"));
         Assert.Equal("0", Play.Text("Keys"));
-        Assert.False(Active("Big Lock"));
+        Assert.False(Play.Active("Big Lock"));
 
         Player.Do("tap Right");
         Player.Do("tap Lock");
         Player.Do("tap World Yes");
-        Assert.True(Active("Buy Keys"));
+        Assert.True(Play.Active("Buy Keys"));
         Assert.Equal(0, PlayerPrefs.GetInt("BigLevel2"));
     }
 }

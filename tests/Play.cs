@@ -23,6 +23,8 @@ static class Play
 
     public static GameObject Find(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
 
+    public static bool Active(string name) { return Find(name) != null; }
+
     public static T Get<T>(string name) where T : class { return Find(name).GetComponent<T>(); }
 
     public static string Text(string name) { return Get<tk2dTextMesh>(name).text; }

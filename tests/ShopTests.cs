@@ -3,8 +3,6 @@ using Xunit;
 
 public class ShopTests
 {
-    static bool Active(string name) { return Play.Find(name) != null; }
-
     [Fact]
     public void KeyShopGrantsNothingUnpaidAndAPaidBundleItsKeys()
     {
@@ -18,7 +16,7 @@ public class ShopTests
         Assert.Equal("20", Play.Text("Keys"));
         Assert.Equal(20, PlayerPrefs.GetInt("KeyNum"));
         Player.Do("tap Shop Close");
-        Assert.False(Active("Buy Keys"));
+        Assert.False(Play.Active("Buy Keys"));
     }
 
     [Fact]
@@ -28,7 +26,7 @@ public class ShopTests
         Player.Do("tap Continue");
         Player.Do("tap New Get");
         Assert.Equal(1, PlayerPrefs.GetInt("KeyNum"));
-        Assert.False(Active("New Present"));
+        Assert.False(Play.Active("New Present"));
         Player.Do("tap Back");
         Player.Do("tap Continue");
         Player.Do("tap First Get");
@@ -37,7 +35,7 @@ public class ShopTests
         Player.Do("tap First Get");
         Assert.Equal("11", Play.Text("Keys"));
         Assert.Equal(2, PlayerPrefs.GetInt("PresentNum"));
-        Assert.False(Active("First Present"));
+        Assert.False(Play.Active("First Present"));
     }
 
     [Fact]
@@ -49,8 +47,8 @@ public class ShopTests
         Player.Do("tap Pass Get");
         Assert.Equal(10, PlayerPrefs.GetInt("KeyNum"));
         Assert.Equal(1, PlayerPrefs.GetInt("UnLockPNum"));
-        Assert.False(Active("Pass Present"));
+        Assert.False(Play.Active("Pass Present"));
         Player.Do("tap Present");
-        Assert.True(Active("Pass Present"));
+        Assert.True(Play.Active("Pass Present"));
     }
 }
