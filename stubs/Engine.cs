@@ -436,7 +436,8 @@ namespace UnityEngine
 
         /// <summary>
         /// A plain 2D overlap test of enabled colliders. A pair counts when one side belongs to an object with a
-        /// Rigidbody and the two are not parts of the same object. Exits are sent before enters.
+        /// Rigidbody and the two are not parts of the same object. Exits are sent before enters. Objects keep their
+        /// order in the scene, so a pair keeps its order from frame to frame.
         /// </summary>
         private static void Physics()
         {
@@ -450,7 +451,7 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((ra == null && rb == null) || ra == rb || !a.Overlaps(b)) continue;
-                    now[touching.ContainsKey((b, a)) ? (b, a) : (a, b)] = a.isTrigger || b.isTrigger;
+                    now[(a, b)] = a.isTrigger || b.isTrigger;
                 }
             }
             foreach (var pair in touching.Where(p => !now.ContainsKey(p.Key)).ToArray())
