@@ -29,8 +29,8 @@ public class LevelSelect : MonoBehaviour {
 	}
 
 	void OnEnable(){
-		// Handlers are added here and removed in DisableCase; pop-ups call both, so each must pair
-		// or clicks fire twice.
+		// Handlers are added here and removed in DisableCase; EnableCase drops them first, so
+		// calling it again never adds them twice.
 		EnableCase();
 	}
 
@@ -39,6 +39,7 @@ public class LevelSelect : MonoBehaviour {
 	}
 
 	public void EnableCase(){
+		DisableCase();
 		case1.OnClickUIItem += OnClick;
 		case2.OnClickUIItem += OnClick;
 		case3.OnClickUIItem += OnClick;

@@ -130,10 +130,11 @@ public class SelectControl : MonoBehaviour
 
     public void EnablelockButton()
     {
-        // Subscribes only while the current world is locked. The handler is not removed first, so
-        // calling this twice on a locked world adds it twice.
+        // Subscribes only while the current world is locked. The handler is removed first, so
+        // calling this twice on a locked world adds it once.
         if (bigLevelState[levelNum] == 0)
         {
+            lockButton.OnClickUIItem -= OnClick;
             lockButton.OnClickUIItem += OnClick;
             Debug.Log("EnableLock");
         }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -122,5 +123,8 @@ public class MenuTests
         Player.Do("tap World Yes");
         Assert.True(Play.Active("Buy Keys"));
         Assert.Equal(0, PlayerPrefs.GetInt("BigLevel2"));
+        Player.Do("tap Back");
+        Player.Do("tap Continue");
+        Assert.Single(Regex.Matches(Play.Output("tap Lock"), "bigLock"));
     }
 }

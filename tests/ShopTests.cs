@@ -17,6 +17,9 @@ public class ShopTests
         Assert.Equal(20, PlayerPrefs.GetInt("KeyNum"));
         Player.Do("tap Shop Close");
         Assert.False(Play.Active("Buy Keys"));
+        Player.Do("tap Pay");
+        Player.Do("tap Case 1");
+        Assert.Equal("Select Level", Engine.loadedLevel);
     }
 
     [Fact]
@@ -50,5 +53,14 @@ public class ShopTests
         Assert.False(Play.Active("Pass Present"));
         Player.Do("tap Present");
         Assert.True(Play.Active("Pass Present"));
+        Player.Do("tap Pass Close");
+        Player.Do("tap Right");
+        Player.Do("tap Lock");
+        Player.Do("tap World Yes");
+        Assert.True(Play.Active("Pass Present"));
+        Player.Do("tap Pass Close");
+        Player.Do("tap Pay");
+        Player.Do("tap Case 1");
+        Assert.Equal("Select Level", Engine.loadedLevel);
     }
 }
