@@ -184,7 +184,7 @@ public class SelectControl : MonoBehaviour
             if (levelNum != 0)
             {
                 levelNum--;
-                iTween.MoveTo(levelDiamond, iTween.Hash("x", levelDiamond.transform.position.x - 0.5f, "time", 0.2f, "islocal",
+                iTween.MoveTo(levelDiamond, iTween.Hash("x", 0.5f * (levelNum - 2), "time", 0.2f, "islocal",
                     true));
             }
         }
@@ -194,7 +194,7 @@ public class SelectControl : MonoBehaviour
             if (levelNum != 4)
             {
                 levelNum++;
-                iTween.MoveTo(levelDiamond, iTween.Hash("x", levelDiamond.transform.position.x + 0.5f, "time", 0.2f, "islocal",
+                iTween.MoveTo(levelDiamond, iTween.Hash("x", 0.5f * (levelNum - 2), "time", 0.2f, "islocal",
                     true));
             }
         }
