@@ -27,6 +27,8 @@ public class Rock : MonoBehaviour {
 	}
 	
 	void DustMove(){
+		// A hit while the dust is still out leaves it to finish.
+		if(IsInvoking("DustBack")) return;
 		dustLeft.transform.Translate (new Vector3(0,0,-6));
 		dustRight.transform.Translate (new Vector3(0,0,-6));
 		iTween.MoveTo(dustLeft,iTween.Hash("x",-1f,

@@ -136,6 +136,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 
+        public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.owner == this && p.method == methodName); }
+
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate });
