@@ -78,11 +78,11 @@ public class WinLevel : MonoBehaviour
 
     void PlayThiefAnim()
     {
-        DestoryItems("Block");
-        DestoryItems("Boost");
-        DestoryItems("Hole");
-        DestoryItems("Line");
-        DestoryItems("Rock");
+        DestroyItems("Block");
+        DestroyItems("Boost");
+        DestroyItems("Hole");
+        DestroyItems("Line");
+        DestroyItems("Rock");
         thief.GetComponent<Thief>().enabled = false;
         thief.transform.FindChild("Shadow").GetComponent<Renderer>().enabled = false;
         // Fixed screen position for the victory animation.
@@ -90,7 +90,7 @@ public class WinLevel : MonoBehaviour
         thiefWin.Play("Thief_W");
     }
 
-    void DestoryItems(string tag)
+    void DestroyItems(string tag)
     {
         GameObject[] objs = GameObject.FindGameObjectsWithTag(tag);
         foreach (GameObject obj in objs)
