@@ -216,10 +216,10 @@ public class SelectControl : MonoBehaviour
     /// </summary>
     private void SetIcon(string name)
     {
-        foreach (GameObject gameObject in cases)
+        foreach (GameObject caseObject in cases)
         {
-            tk2dSlicedSprite l = gameObject.GetComponentInChildren<tk2dSlicedSprite>();
-            l.SetSprite("图标" + name);
+            tk2dSlicedSprite icon = caseObject.GetComponentInChildren<tk2dSlicedSprite>();
+            icon.SetSprite("图标" + name);
         }
     }
 
